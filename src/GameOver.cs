@@ -30,9 +30,9 @@ public class GameOver : MonoBehaviour {
 
 		if (PlayerPrefs.GetString ("GameOver").Contains("LevelComplete")) {
 
-			// Only finishing the highest unlocked level unlocks the next one. Replaying an earlier
-			// level unlocks nothing.
-			if (PlayerPrefs.GetInt("LevelId") == PlayerPrefs.GetInt("UnlockedLevel")) {
+			// Only finishing the highest unlocked level unlocks the next one, and level 10, the
+			// last, unlocks nothing. Replaying an earlier level unlocks nothing.
+			if (PlayerPrefs.GetInt("LevelId") == PlayerPrefs.GetInt("UnlockedLevel") && PlayerPrefs.GetInt("UnlockedLevel") < 10) {
 				PlayerPrefs.SetInt ("UnlockedLevel", PlayerPrefs.GetInt ("UnlockedLevel") + 1);
 			}
 

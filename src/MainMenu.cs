@@ -99,9 +99,7 @@ public class MainMenu : MonoBehaviour
     public void OnMegaBundle(string str_mega_bundle)
     {
         IAPPlugin.BuyProduct(str_mega_bundle);
-        // This records the same event name as the Remove Ads button, so the two purchases cannot
-        // be told apart in analytics.
-        GameAnalytics.NewDesignEvent("Inapp:Main_Menu_Screen:Remove_Ads_Inapp_BtnClick");
+        GameAnalytics.NewDesignEvent("Inapp:Main_Menu_Screen:Mega_Bundle_Inapp_BtnClick");
     }
 
 }

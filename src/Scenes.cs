@@ -117,7 +117,7 @@ public static class Scenes
         GameObject objectiveBar = Obj("ObjectiveBar", canvas);
         GameObject objective = Obj("Objective", objectiveBar);
         Obj("Icon", objective);
-        Label("Text", objective, "");
+        Label("ObjectiveText", objective, "");
         Obj("Frame", objective);
         Label("Status", objective, "TASK COMPLETE", false);
         GameObject objectivePanel = Panel("ObjectivePanel", canvas, "CATCH THE CRIMINALS");

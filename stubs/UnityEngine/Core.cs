@@ -83,7 +83,7 @@ namespace UnityEngine
     {
         public static float timeScale = 1;
         /// <summary>The scaled seconds since the player started, which coroutines and invokes run on.</summary>
-        internal static float time;
+        internal static double time;
 
         public static float deltaTime { get; internal set; }
     }

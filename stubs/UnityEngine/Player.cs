@@ -17,8 +17,8 @@ namespace UnityEngine
     {
         const string Help = "commands: tap <Script> <Method> [argument] | key <KeyCode> | wait <seconds> | hit <object> <object> | link <name> | screen | quit";
 
-        internal class Routine { public MonoBehaviour owner; public IEnumerator steps; public float wake; }
-        internal class Repeat { public MonoBehaviour owner; public string method; public float next, rate; }
+        internal class Routine { public MonoBehaviour owner; public IEnumerator steps; public double wake; }
+        internal class Repeat { public MonoBehaviour owner; public string method; public double next, rate; }
 
         internal static List<GameObject> objects = new List<GameObject>();
         internal static readonly List<Routine> routines = new List<Routine>();
@@ -61,10 +61,13 @@ namespace UnityEngine
         internal static void Command(string line)
         {
             string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            // A tap, a hit or a link comes during the frame, after the scripts that were due to
+            // start have started, as the engine's input and physics do.
+            Action input = null;
             switch (words.FirstOrDefault())
             {
                 case "tap" when words.Length == 3 || words.Length == 4:
-                    Tap(words[1], words[2], words.Length == 4 ? words[3] : null);
+                    input = () => Tap(words[1], words[2], words.Length == 4 ? words[3] : null);
                     break;
                 case "key" when words.Length == 2 && Enum.TryParse(words[1], out KeyCode key):
                     keys.Add(key);
@@ -74,10 +77,10 @@ namespace UnityEngine
                         Frame();
                     break;
                 case "hit" when words.Length == 3:
-                    Hit(words[1], words[2]);
+                    input = () => Hit(words[1], words[2]);
                     break;
                 case "link" when words.Length == 2:
-                    Object.FindObjectOfType<TextPic>()?.onHrefClick.Invoke(words[1]);
+                    input = () => Object.FindObjectOfType<TextPic>()?.onHrefClick.Invoke(words[1]);
                     break;
                 case "screen" when words.Length == 1:
                     // Its frame runs first, so a scene that just loaded shows as its scripts start it.
@@ -92,7 +95,7 @@ namespace UnityEngine
                     Log(Help);
                     return;
             }
-            Frame();
+            Frame(input);
         }
 
         static void Tap(string script, string method, string argument)
@@ -141,10 +144,10 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Start for scripts not yet started, FixedUpdate (not while the time scale is 0), Update,
-        /// then due invokes and coroutines; a scene asked for is loaded at the end.
+        /// Start for scripts not yet started, the player's input, FixedUpdate (not while the time
+        /// scale is 0), Update, then due invokes and coroutines; a scene asked for is loaded at the end.
         /// </summary>
-        internal static void Frame()
+        internal static void Frame(Action input = null)
         {
             Time.deltaTime = 0.02f * Time.timeScale;
             Time.time += Time.deltaTime;
@@ -155,6 +158,7 @@ namespace UnityEngine
                     b.started = true;
                     Call(b, "Start");
                 }
+            input?.Invoke();
             if (Time.timeScale > 0)
                 foreach (Behaviour b in Live().Where(b => b.started))
                     if (b.live) Call(b, "FixedUpdate");
