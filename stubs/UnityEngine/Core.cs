@@ -191,7 +191,7 @@ namespace UnityEngine
             hitInfo = default;
             Vector3 d = direction * (1 / MathF.Sqrt(direction.Dot(direction)));
             float nearest = maxDistance;
-            foreach (SphereCollider sphere in Player.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<SphereCollider>())
+            foreach (SphereCollider sphere in Player.Active<SphereCollider>())
             {
                 Vector3 m = origin - sphere.transform.position;
                 float b = m.Dot(d), c = m.Dot(m) - sphere.radius * sphere.radius, disc = b * b - c;

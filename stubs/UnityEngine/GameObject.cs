@@ -16,8 +16,7 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Component
         {
-            return Player.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<T>()
-                .FirstOrDefault(c => !(c is Behaviour b) || b.enabled);
+            return Player.Active<T>().FirstOrDefault(c => !(c is Behaviour b) || b.enabled);
         }
     }
 

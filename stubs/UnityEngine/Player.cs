@@ -100,8 +100,7 @@ namespace UnityEngine
 
         static void Tap(string script, string method, string argument)
         {
-            Behaviour target = objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<Behaviour>()
-                .FirstOrDefault(b => b.enabled && b.GetType().Name == script);
+            Behaviour target = Active<Behaviour>().FirstOrDefault(b => b.enabled && b.GetType().Name == script);
             MethodInfo m = target?.GetType().GetMethod(method);
             object[] args;
             try
@@ -190,6 +189,9 @@ namespace UnityEngine
                 Load(name);
             }
         }
+
+        /// <summary>The components of type T on the scene's active objects.</summary>
+        internal static IEnumerable<T> Active<T>() => objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<T>();
 
         static List<Behaviour> Live() => objects.SelectMany(o => o.components).OfType<Behaviour>().Where(b => b.live).ToList();
 
