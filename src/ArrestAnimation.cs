@@ -72,7 +72,7 @@ public class ArrestAnimation : MonoBehaviour
 
                 if (GameObject.Find("Task1"))
                 {
-                    enemies[2].SetActive(true);
+                    enemyVehicles[2].SetActive(true);
                 }
                 break;
 
@@ -80,11 +80,11 @@ public class ArrestAnimation : MonoBehaviour
 
                 if (GameObject.Find("Task1"))
                 {
-                    enemies[0].SetActive(true);
+                    enemyVehicles[0].SetActive(true);
                 }
                 else if (GameObject.Find("Task2"))
                 {
-                    enemies[1].SetActive(true);
+                    enemyVehicles[1].SetActive(true);
                 }
                 break;
 
@@ -92,15 +92,15 @@ public class ArrestAnimation : MonoBehaviour
 
                 if (GameObject.Find("Task1"))
                 {
-                    enemies[3].SetActive(true);
+                    enemyVehicles[3].SetActive(true);
                 }
                 else if (GameObject.Find("Task2"))
                 {
-                    enemies[1].SetActive(true);
+                    enemyVehicles[1].SetActive(true);
                 }
                 else if (GameObject.Find("Task3"))
                 {
-                    enemies[4].SetActive(true);
+                    enemyVehicles[4].SetActive(true);
                 }
 
                 break;
@@ -109,19 +109,19 @@ public class ArrestAnimation : MonoBehaviour
 
                 if (GameObject.Find("Task1"))
                 {
-                    enemies[3].SetActive(true);
+                    enemyVehicles[3].SetActive(true);
                 }
                 else if (GameObject.Find("Task2"))
                 {
-                    enemies[0].SetActive(true);
+                    enemyVehicles[0].SetActive(true);
                 }
                 else if (GameObject.Find("Task3"))
                 {
-                    enemies[1].SetActive(true);
+                    enemyVehicles[1].SetActive(true);
                 }
                 else if (GameObject.Find("Task4"))
                 {
-                    enemies[4].SetActive(true);
+                    enemyVehicles[4].SetActive(true);
                 }
                 break;
         }

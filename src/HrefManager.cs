@@ -7,7 +7,7 @@ public class HrefManager : MonoBehaviour
 {
     public List<HyperLinkDetails> hyperLinkDetails = new List<HyperLinkDetails>();
 
-    void Start()
+    void OnEnable()
     {
         // Listeners follow the TextPic href events.
         gameObject.GetComponent<TextPic>().onHrefClick.AddListener(OnHrefClick);

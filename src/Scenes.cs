@@ -175,7 +175,7 @@ public static class Scenes
             return children;
         }
         arrestAnimation.policeCars = Children("ArrestPoliceCar", 4);
-        arrestAnimation.enemyVehicles = Children("ArrestEnemyCar", 2);
+        arrestAnimation.enemyVehicles = Children("ArrestEnemyCar", 5);
         arrestAnimation.enemies = Children("Suspect", 5);
 
         GameObject vehicles = Obj("VehicleManager");

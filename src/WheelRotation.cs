@@ -16,6 +16,6 @@ public class WheelRotation : MonoBehaviour {
     void RotateWheel()
     {
         // Spins about the local X axis at the parent hoMove speed times 30, per second.
-        transform.Rotate(transform.rotation.x + rotationSpeed * Time.deltaTime,0,0);
+        transform.Rotate(rotationSpeed * Time.deltaTime,0,0);
     }
 }

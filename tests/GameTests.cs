@@ -222,6 +222,12 @@ public class GameTests
         Assert.Contains("open URL https://www.example.com/privacy-policy", Player.log);
         Assert.Contains("Click on the unknown", Player.log);
         Assert.Single(Player.log, l => l.StartsWith("open URL"));
+        // Hidden and shown again, as a panel is, the links still open.
+        GameObject links = GameObject.Find("Links");
+        links.SetActive(false);
+        links.SetActive(true);
+        Run("link privacy");
+        Assert.Equal(2, Player.log.Count(l => l.StartsWith("open URL")));
     }
 
     [Fact]
@@ -313,6 +319,10 @@ public class GameTests
         Assert.False(scene.activeSelf);
         Assert.All(Enumerable.Range(2, scene.transform.childCount - 2), i => Assert.False(scene.transform.GetChild(i).gameObject.activeSelf));
         Assert.Equal(new Vector3(0, 0.3f, 0), officer.localPosition);
+        // Level 5's first task shows its vehicle and one suspect.
+        Play(5, 1);
+        Arrest();
+        Assert.True(Active("ArrestEnemyCar1") && Active("Suspect4") && !Active("Suspect1"));
     }
 
     [Fact]
