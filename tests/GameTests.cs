@@ -51,7 +51,7 @@ public class GameTests
         ? Object.FindObjectOfType<GameOver>().gameObject : null;
 
     [Fact]
-    public void Job1_StartOpensMainMenuWithBanner()
+    public void StartOpensMainMenuWithBanner()
     {
         Start();
         Run("screen");
@@ -60,7 +60,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job2_PlayOpensLevelSelectionWithInterstitial()
+    public void PlayOpensLevelSelectionWithInterstitial()
     {
         Start();
         Run("tap MainMenu OnPlay");
@@ -70,7 +70,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job3_BackButtonPausesAndAsksToExit()
+    public void BackButtonPausesAndAsksToExit()
     {
         Start();
         Run("key Escape");
@@ -85,7 +85,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job4_MoreAppsOpensDeveloperPage()
+    public void MoreAppsOpensDeveloperPage()
     {
         Start();
         Run("tap MainMenu OnMoreApps");
@@ -93,7 +93,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job5_PurchasesAnswerUnpaidAndOwnedFlagsHideTheirButtons()
+    public void PurchasesAnswerUnpaidAndOwnedFlagsHideTheirButtons()
     {
         Start();
         Run("tap MainMenu OnRemoveAds remove_ads", "tap MainMenu OnMegaBundle mega_bundle", "tap MainMenu OnRestore", "tap MainMenu OnPlay",
@@ -117,7 +117,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job5_DoubleTimeAndSkipLevelAnswerUnpaid()
+    public void DoubleTimeAndSkipLevelAnswerUnpaid()
     {
         Play(1, 1);
         Run("tap TimeCounter Doubletime_Inapp double_time", "hit PoliceCar1 Water", "tap GameOver Skip_to_next_level_inapp skip_level");
@@ -128,7 +128,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job6_LevelChoice()
+    public void LevelChoice()
     {
         Start();
         Run("tap MainMenu OnPlay", "wait 0.02");
@@ -153,7 +153,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job7_RewardedVideoUnlocksNextLevel()
+    public void RewardedVideoUnlocksNextLevel()
     {
         Start();
         Run("tap MainMenu OnPlay", "tap LevelSelection ShowLevelUnlockRewarded");
@@ -165,7 +165,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job8_CarChoiceKeepsCarIdOnLockedCar()
+    public void CarChoiceKeepsCarIdOnLockedCar()
     {
         Start();
         Run("tap MainMenu OnPlay", "tap LevelSelection OnSelect", "wait 0.02");
@@ -180,7 +180,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job9_BuyingACarWithCash()
+    public void BuyingACarWithCash()
     {
         Start(("Cash", 5000));
         Run("tap MainMenu OnPlay", "tap LevelSelection OnSelect", "tap CarSelection OnRight", "tap CarSelection OnBuy 2");
@@ -197,7 +197,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job10_Navigation()
+    public void Navigation()
     {
         Start();
         Run("tap MainMenu OnPlay", "tap LevelSelection OnSelect", "wait 0.02");
@@ -215,7 +215,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job11_LinksOpenTheirUrl()
+    public void LinksOpenTheirUrl()
     {
         Start();
         Run("wait 0.02", "link privacy", "link unknown");
@@ -231,7 +231,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job12_CopyEncoderWritesStoredBlocks()
+    public void CopyEncoderWritesStoredBlocks()
     {
         byte[] data = Enumerable.Range(0, 300).Select(i => (byte)(i * 7)).ToArray();
         byte[] buffer = new byte[400];
@@ -250,7 +250,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job13_LevelStart()
+    public void LevelStart()
     {
         Play(3, 2);
         GameObject car = GameObject.Find("PoliceCar2");
@@ -271,7 +271,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job14_DrivingAndRespawn()
+    public void DrivingAndRespawn()
     {
         Play(1, 1);
         Transform car = GameObject.Find("PoliceCar1").transform;
@@ -286,7 +286,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job15_ChaseStopsTheCriminalAndMovesOn()
+    public void ChaseStopsTheCriminalAndMovesOn()
     {
         Play(3, 1);
         Transform enemy = GameObject.Find("EnemyCar").transform, health = GameObject.Find("HealthBar").transform;
@@ -306,7 +306,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job16_ArrestSceneShowsCarAndSuspectThenResets()
+    public void ArrestSceneShowsCarAndSuspectThenResets()
     {
         Play(3, 2);
         Arrest();
@@ -326,7 +326,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job17_EnemyPausesWhileThePlayerIsAhead()
+    public void EnemyPausesWhileThePlayerIsAhead()
     {
         Play(1, 1);
         Transform enemy = GameObject.Find("EnemyCar").transform, car = GameObject.Find("PoliceCar1").transform;
@@ -343,7 +343,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job18_LevelCompleteRewardsUnlocksAndAsksForARating()
+    public void LevelCompleteRewardsUnlocksAndAsksForARating()
     {
         Play(1, 1);
         Arrest();
@@ -373,7 +373,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Issue5_LastLevelUnlocksNothingPastIt()
+    public void LastLevelUnlocksNothingPastIt()
     {
         Play(10, 1);
         for (int task = 0; task < 5; task++)
@@ -388,7 +388,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job19_TimeUpEndsTheRun()
+    public void TimeUpEndsTheRun()
     {
         Play(1, 1);
         Object.FindObjectOfType<Fueling>().enabled = false;
@@ -404,7 +404,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job20_FuelDrainsByCarAndAVideoRefillsIt()
+    public void FuelDrainsByCarAndAVideoRefillsIt()
     {
         Play(1, 4);
         Run("wait 150");
@@ -422,7 +422,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job21_LifeHitsWaterAndRevive()
+    public void LifeHitsWaterAndRevive()
     {
         Play(1, 1);
         Transform lifeBar = GameObject.Find("LifeBar").transform;
@@ -440,7 +440,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job22_PauseResumeAndLeavingPlay()
+    public void PauseResumeAndLeavingPlay()
     {
         Play(1, 1);
         Run("tap UserControls OnPause", "tap UserControls OnStore");
