@@ -47,11 +47,9 @@ public class TimeCounter : MonoBehaviour {
         // contain ':', or reading the seconds part below throws.
         SetLevelTime(PlayerPrefs.GetInt("LevelId"));
         String[] timeTextSplit;
-        String time;
         char[] charToBeSeperate = { ':' };
-        time = timeText.text;
         // For example, "9:00" splits into minutes "9" and seconds "00".
-        timeTextSplit = time.Split(charToBeSeperate);
+        timeTextSplit = timeText.text.Split(charToBeSeperate);
         minutesString = timeTextSplit[0];
         secondsString = timeTextSplit[1];
     }
@@ -215,13 +213,13 @@ public class TimeCounter : MonoBehaviour {
             ConsoliAds.Instance.ShowInterstitial(4);
         }
         // For example, level 3 logs "Progression_Normal:3:_Failed".
-        GameAnalytics.NewDesignEvent("Progression_Normal" + ":" + PlayerPrefs.GetInt("LevelId") + ":" + "_Failed");
+        GameAnalytics.NewDesignEvent("Progression_Normal:" + PlayerPrefs.GetInt("LevelId") + ":_Failed");
     }
 
     public void Doubletime_Inapp(string str_double_time)
     {
         IAPPlugin.BuyProduct(str_double_time);
         // This is logged on click, whatever the purchase outcome.
-        GameAnalytics.NewDesignEvent("Inapp:GamePlay_Screen" + ":" + "Doubletime_Inapp" + "_" + "BtnClick");
+        GameAnalytics.NewDesignEvent("Inapp:GamePlay_Screen:Doubletime_Inapp_BtnClick");
     }
 }
